@@ -272,8 +272,8 @@ namespace DataList
                 case 3://Signed 32 int
                     // 32-bit values take two registers, low word first: data[i]=0x0001 and
                     // data[i+1]=0x0002 give 0x00020001 = 131073. The second row of each pair is
-                    // blanked. An odd DataLength reads past the end of data.
-                    for (int i = 0; i < DataLength; i += 2)
+                    // blanked. An odd DataLength leaves the last row as it was.
+                    for (int i = 0; i + 1 < DataLength; i += 2)
                     {
                         // The int shift already gives the sign, because the high word lands in
                         // bits 16 to 31. 0xFFFF,0xFFFF gives -1.
@@ -282,7 +282,7 @@ namespace DataList
                     }
                     break;
                 case 4://Unsigned 32 int
-                    for (int i = 0; i < DataLength; i += 2)
+                    for (int i = 0; i + 1 < DataLength; i += 2)
                     {
                         lvData.Items[i].SubItems[2].Text = (((UInt32)data[i + 1] << 16) | data[i]).ToString();
                         lvData.Items[i + 1].SubItems[2].Text = "";
@@ -292,10 +292,10 @@ namespace DataList
                     float[] bConvert = new float[data.Length/2];
                     // Copies the registers' raw bytes into floats in memory order, so word i is
                     // the low half and word i+1 the high half. An odd register count leaves the
-                    // last word out of bConvert.
-                    Buffer.BlockCopy(data,0,bConvert,0,data.Length * 2);
+                    // last word out of bConvert and its row as it was.
+                    Buffer.BlockCopy(data,0,bConvert,0,bConvert.Length * 4);
 
-                    for (int i = 0; i < DataLength; i +=2)
+                    for (int i = 0; i + 1 < DataLength; i +=2)
                     {
                         lvData.Items[i].SubItems[2].Text = (bConvert[i/2]).ToString("0.0000");
                         lvData.Items[i+1].SubItems[2].Text = "";

@@ -44,14 +44,20 @@ namespace ModbusMasterToolPC.Tests
             Slave.Stop();
         }
 
+        /// <summary>
+        /// Lets the polling timer run; a dialog that opens meanwhile is closed and fails the test.
+        /// </summary>
         public static void Pump(int milliseconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
+            Assert.Empty(Dialogs(() =>
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+                while (watch.ElapsedMilliseconds < milliseconds)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }, f => f.Close()));
         }
 
         /// <summary>
