@@ -195,11 +195,8 @@ namespace Modbus.Device
         private void Write(byte slaveAddress, byte[] pdu)
         {
             byte[] reply = Transport.Request(slaveAddress, pdu);
-            for (int i = 1; i < 5; i++)
-            {
-                if (reply.Length < 5 || reply[i] != pdu[i])
-                    throw new IOException("Response does not echo the write request.");
-            }
+            if (reply.Length < 5 || reply[1] != pdu[1] || reply[2] != pdu[2] || reply[3] != pdu[3] || reply[4] != pdu[4])
+                throw new IOException("Response does not echo the write request.");
         }
 
         private static byte[] Pdu(byte functionCode, ushort address, ushort value)

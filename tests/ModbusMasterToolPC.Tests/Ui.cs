@@ -87,7 +87,7 @@ namespace ModbusMasterToolPC.Tests
 
         public static void Ok(Form dialog)
         {
-            ((Button)dialog.AcceptButton).PerformClick();
+            dialog.AcceptButton.PerformClick();
         }
     }
 }
