@@ -20,8 +20,16 @@ namespace ModbusMasterToolPC
             }
 
             // EndConnect rethrows any connect failure, such as a refused connection or unknown
-            // host.
-            client.EndConnect(ar);
+            // host. The client is closed first so that its socket is not left open.
+            try
+            {
+                client.EndConnect(ar);
+            }
+            catch
+            {
+                client.Close();
+                throw;
+            }
             return client;
         }
     }

@@ -197,6 +197,7 @@ namespace ModbusMasterToolPC
                     this.showList.Description.Insert(RIndex,fSetDes.Description);
                     this.showList.Description.RemoveAt(RIndex + 1);
                 }
+                fSetDes.Dispose();
             }
         }
 
@@ -258,6 +259,7 @@ namespace ModbusMasterToolPC
                                     MessageBox.Show(ex.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
                             }
+                            fWriteCoil.Dispose();
                             break;
                         case 3:  //FC03
                             frmRegisterValue fWriteRegister = new frmRegisterValue();
@@ -332,6 +334,7 @@ namespace ModbusMasterToolPC
                                     MessageBox.Show(ex.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
                             }
+                            fWriteRegister.Dispose();
                             break;
                     }
                 }
@@ -361,8 +364,9 @@ namespace ModbusMasterToolPC
             Rectangle R = this.lvData.GetItemRect(LvItem.Index);
 
             // The description cell is taken to be the rightmost Columns[3].Width pixels of the
-            // row. A click there edits the description, and a click anywhere else edits the value.
-            R.X = R.Width - lvData.Columns[3].Width;
+            // row, whose X already holds the horizontal scroll. A click there edits the
+            // description, and a click anywhere else edits the value.
+            R.X = R.Right - lvData.Columns[3].Width;
             R.Width = lvData.Columns[3].Width;
 
             if (R.Contains(e.X, e.Y))
