@@ -277,16 +277,15 @@ namespace ModbusMasterToolPC
                             {
                                 try
                                 {
-                                    UInt16 w_num = 0;
+                                    UInt16 hexValue = 0;
                                     switch (this.DisplayFormatType)
                                     {
                                         case 0:  //Hex
-                                            w_num = 0;
                                             // HexNumber takes bare hex digits with no "0x" prefix.
                                             // "FFFF" gives 65535, and anything longer than four
                                             // significant digits throws.
-                                            w_num = UInt16.Parse(fWriteRegister.RegisterValue, System.Globalization.NumberStyles.HexNumber);
-                                            this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), w_num);
+                                            hexValue = UInt16.Parse(fWriteRegister.RegisterValue, System.Globalization.NumberStyles.HexNumber);
+                                            this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), hexValue);
                                             break;
                                         case 1:  //Int16
                                             // Negative input keeps its two's-complement bits, so
@@ -296,35 +295,35 @@ namespace ModbusMasterToolPC
                                             this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), (UInt16)Convert.ToInt16(fWriteRegister.RegisterValue));
                                             break;
                                         case 2:  //Unsigned 16
-                                            this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), (UInt16)Convert.ToUInt16(fWriteRegister.RegisterValue));
+                                            this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), Convert.ToUInt16(fWriteRegister.RegisterValue));
                                             break;
                                         case 3:  //Int32
                                             // 32-bit and float values take two consecutive
                                             // registers, starting at the clicked row's address.
-                                            Int32[] uTemp2 = { Convert.ToInt32(fWriteRegister.RegisterValue)};
-                                            UInt16[] utemp2 = new UInt16[2];
+                                            Int32[] int32Value = { Convert.ToInt32(fWriteRegister.RegisterValue)};
+                                            UInt16[] int32Words = new UInt16[2];
                                             // Buffer.BlockCopy copies the raw bytes, so on a
                                             // little-endian machine the low word lands in element
                                             // 0 and is written to the lower address. For example,
                                             // 0x12345678 becomes {0x5678, 0x1234}.
-                                            Buffer.BlockCopy(uTemp2, 0, utemp2, 0, 4);
-                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), utemp2);
+                                            Buffer.BlockCopy(int32Value, 0, int32Words, 0, 4);
+                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), int32Words);
                                             break;
                                         case 4:  //Unsigned 32
-                                            UInt32[] swTemp3 = { Convert.ToUInt32(fWriteRegister.RegisterValue) };
-                                            UInt16[] swuTemp3 = new UInt16[2];
-                                            Buffer.BlockCopy(swTemp3, 0, swuTemp3, 0, 4);
-                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), swuTemp3);
+                                            UInt32[] uint32Value = { Convert.ToUInt32(fWriteRegister.RegisterValue) };
+                                            UInt16[] uint32Words = new UInt16[2];
+                                            Buffer.BlockCopy(uint32Value, 0, uint32Words, 0, 4);
+                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), uint32Words);
                                             break;
                                         
                                         case 5:  //Float
                                             // Convert.ToSingle and the other Convert calls parse
                                             // with the current culture, so the decimal separator
                                             // follows the operator's locale.
-                                            float[] Temp3 = { Convert.ToSingle(fWriteRegister.RegisterValue) };
-                                            UInt16[] uTemp3 = new UInt16[2];
-                                            Buffer.BlockCopy(Temp3, 0, uTemp3, 0, 4);
-                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), uTemp3);
+                                            float[] floatValue = { Convert.ToSingle(fWriteRegister.RegisterValue) };
+                                            UInt16[] floatWords = new UInt16[2];
+                                            Buffer.BlockCopy(floatValue, 0, floatWords, 0, 4);
+                                            this.showList.Master.WriteMultipleRegisters(this.SlaveID, (UInt16)(this.StartAddress + RIndex), floatWords);
                                             break;
                                     }
 
