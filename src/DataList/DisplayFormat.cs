@@ -12,7 +12,7 @@ namespace DataList
         Float
     }
 
-        public enum FunctionCode
+    public enum FunctionCode
     {
         /// <summary>
         /// Values are the standard Modbus read function codes 1 to 4.

@@ -31,7 +31,7 @@ namespace DataList
         public string ErrorMessage = "";
         public IModbusMaster Master;
         
-        // Add new ListView
+        // Rebuilds the ListView rows
         public void ReloadList()
         {
             txtErrorMsg.Text = String.Format("Error = {0}", ErrorCount);
@@ -65,7 +65,7 @@ namespace DataList
                 }
             }
             // Description
-            if ((IsClearAllDes)){Description.Clear();}
+            if (IsClearAllDes) { Description.Clear(); }
             // Descriptions past DataLength are removed, so they stay matched to rows by index.
             // Rows without a description get an empty third column.
             if (Description.Count - DataLength > 0)
@@ -79,7 +79,7 @@ namespace DataList
             for (int i = 0; i < DataLength; i++)
             {
                 ListViewItem item = new ListViewItem();
-                ListViewItem.ListViewSubItem address1 = new ListViewItem.ListViewSubItem();
+                ListViewItem.ListViewSubItem base1Address = new ListViewItem.ListViewSubItem();
                 ListViewItem.ListViewSubItem data    = new ListViewItem.ListViewSubItem();
                 ListViewItem.ListViewSubItem description = new ListViewItem.ListViewSubItem();
 
@@ -89,16 +89,16 @@ namespace DataList
                 // The one-based column adds the register-type offset. FC 3 with StartAddress 0
                 // gives "40001". When BaseAddress is not 1, dataAddress stays 0 and this column
                 // repeats the zero-based number.
-                address1.Text = (dataAddress + StartAddress + i).ToString("00000") + "  =";
+                base1Address.Text = (dataAddress + StartAddress + i).ToString("00000") + "  =";
                 // Rows start at "0" until Update fills SubItems[2]. Update expects ReloadList to
                 // have built at least DataLength rows.
                 data.Text = "0";
                 // Description
-                if (Description.Count > 0 && Description.Count > i)
+                if (Description.Count > i)
                 {
                     description.Text = Description[i];
                 }
-                item.SubItems.Add(address1);
+                item.SubItems.Add(base1Address);
                 item.SubItems.Add(data);
                 item.SubItems.Add(description);
                 lvData.Items.Add(item);
@@ -255,7 +255,7 @@ namespace DataList
                         lvData.Items[i].SubItems[2].Text = data[i].ToString("X4");
                     }
                     break;
-                case 1://Singed 16-bit
+                case 1://Signed 16-bit
                     for (int i = 0; i < DataLength; i++)
                     {
                         // Casting to Int16 reuses the same 16 bits as two's complement, so 0xFFFF
@@ -263,7 +263,7 @@ namespace DataList
                         lvData.Items[i].SubItems[2].Text = ((Int16)data[i]).ToString();
                     }
                     break;
-                case 2://Unsinged 16-bit
+                case 2://Unsigned 16-bit
                     for (int i = 0; i < DataLength; i++)
                     {
                         lvData.Items[i].SubItems[2].Text = data[i].ToString();
@@ -277,7 +277,7 @@ namespace DataList
                     {
                         // The int shift already gives the sign, because the high word lands in
                         // bits 16 to 31. 0xFFFF,0xFFFF gives -1.
-                        lvData.Items[i].SubItems[2].Text = ((Int32)((data[i + 1] << 16) | data[i])).ToString();
+                        lvData.Items[i].SubItems[2].Text = ((data[i + 1] << 16) | data[i]).ToString();
                         lvData.Items[i + 1].SubItems[2].Text = "";
                     }
                     break;
@@ -289,15 +289,15 @@ namespace DataList
                     }
                     break;
                 case 5://Float
-                    float[] bConvert = new float[data.Length/2];
+                    float[] floatData = new float[data.Length/2];
                     // Copies the registers' raw bytes into floats in memory order, so word i is
                     // the low half and word i+1 the high half. An odd register count leaves the
-                    // last word out of bConvert and its row as it was.
-                    Buffer.BlockCopy(data,0,bConvert,0,bConvert.Length * 4);
+                    // last word out of floatData and its row as it was.
+                    Buffer.BlockCopy(data,0,floatData,0,floatData.Length * 4);
 
                     for (int i = 0; i + 1 < DataLength; i +=2)
                     {
-                        lvData.Items[i].SubItems[2].Text = (bConvert[i/2]).ToString("0.0000");
+                        lvData.Items[i].SubItems[2].Text = floatData[i/2].ToString("0.0000");
                         lvData.Items[i+1].SubItems[2].Text = "";
                     }
                     break;
@@ -313,11 +313,8 @@ namespace DataList
         /// </summary>
         private float ToSingle(UInt16 LowWord,UInt16 HighWord)
         {
-            byte[] bLow = new byte[2];
-            byte[] bHigh = new byte[2];
-
-            bLow = BitConverter.GetBytes(LowWord);
-            bHigh = BitConverter.GetBytes(HighWord);
+            byte[] bLow = BitConverter.GetBytes(LowWord);
+            byte[] bHigh = BitConverter.GetBytes(HighWord);
   
             return BitConverter.ToSingle(new byte[] { bLow[0], bLow[1], bHigh[0], bHigh[1] }, 0);
         }
