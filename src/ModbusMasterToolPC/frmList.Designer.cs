@@ -26,8 +26,8 @@ namespace ModbusMasterToolPC
             this.txtSetting = new System.Windows.Forms.TextBox();
             this.txtErrorMsg = new System.Windows.Forms.TextBox();
             this.lvData = new System.Windows.Forms.ListView();
-            this.chStartAddress = new System.Windows.Forms.ColumnHeader();
-            this.chDefinition = new System.Windows.Forms.ColumnHeader();
+            this.chBase0Address = new System.Windows.Forms.ColumnHeader();
+            this.chBase1Address = new System.Windows.Forms.ColumnHeader();
             this.chValue = new System.Windows.Forms.ColumnHeader();
             this.chDescription = new System.Windows.Forms.ColumnHeader();
             this.SuspendLayout();
@@ -63,8 +63,8 @@ namespace ModbusMasterToolPC
             // lvData
             // 
             this.lvData.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.chStartAddress,
-            this.chDefinition,
+            this.chBase0Address,
+            this.chBase1Address,
             this.chValue,
             this.chDescription});
             this.lvData.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -83,16 +83,16 @@ namespace ModbusMasterToolPC
             this.lvData.SelectedIndexChanged += new System.EventHandler(this.lvData_SelectedIndexChanged);
             this.lvData.DoubleClick += new System.EventHandler(this.lvData_DoubleClick);
             // 
-            // chStartAddress
+            // chBase0Address
             // 
-            this.chStartAddress.Text = "DO (0xxxx) Base 0";
-            this.chStartAddress.Width = 160;
+            this.chBase0Address.Text = "DO (0xxxx) Base 0";
+            this.chBase0Address.Width = 160;
             // 
-            // chDefinition
+            // chBase1Address
             // 
-            this.chDefinition.Text = "Base 1";
-            this.chDefinition.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.chDefinition.Width = 80;
+            this.chBase1Address.Text = "Base 1";
+            this.chBase1Address.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.chBase1Address.Width = 80;
             // 
             // chValue
             // 
@@ -128,8 +128,8 @@ namespace ModbusMasterToolPC
 
         private System.Windows.Forms.TextBox txtSetting;
         private System.Windows.Forms.TextBox txtErrorMsg;
-        private System.Windows.Forms.ColumnHeader chStartAddress;
-        private System.Windows.Forms.ColumnHeader chDefinition;
+        private System.Windows.Forms.ColumnHeader chBase0Address;
+        private System.Windows.Forms.ColumnHeader chBase1Address;
         private System.Windows.Forms.ColumnHeader chValue;
         private System.Windows.Forms.ColumnHeader chDescription;
         public System.Windows.Forms.ListView lvData;

@@ -160,7 +160,7 @@ namespace ModbusMasterToolPC
         #endregion
 
 
-        #region Private Methods
+        #region Row Editing
         /// <summary>
         /// Edits the description of the first selected row. The list cell and the matching
         /// Description entry are updated together.
