@@ -277,14 +277,13 @@ namespace ModbusMasterToolPC
                             {
                                 try
                                 {
-                                    UInt16 hexValue = 0;
                                     switch (this.DisplayFormatType)
                                     {
                                         case 0:  //Hex
                                             // HexNumber takes bare hex digits with no "0x" prefix.
                                             // "FFFF" gives 65535, and anything longer than four
                                             // significant digits throws.
-                                            hexValue = UInt16.Parse(fWriteRegister.RegisterValue, System.Globalization.NumberStyles.HexNumber);
+                                            UInt16 hexValue = UInt16.Parse(fWriteRegister.RegisterValue, System.Globalization.NumberStyles.HexNumber);
                                             this.showList.Master.WriteSingleRegister(this.SlaveID, (UInt16)(this.StartAddress + RIndex), hexValue);
                                             break;
                                         case 1:  //Int16
